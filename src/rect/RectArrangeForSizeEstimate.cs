@@ -10,6 +10,7 @@ using DllFile;
 using DllSplitImage;
 using DllFastFilterRectByDistance;
 using DllDebugHelper;
+using DllRectCollectionUtil;
 
 namespace Rect {
     public class RectArrangeForSizeEstimate {

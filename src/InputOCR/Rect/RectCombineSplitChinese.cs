@@ -5,6 +5,7 @@ using DllBasicStruct;
 using DllDebugHelper;
 using DllFastFilterRectByDistance;
 using DllDetailRect;
+using DllRectCollectionUtil;
 
 namespace Rect
 {

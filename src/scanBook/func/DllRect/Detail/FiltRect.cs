@@ -651,7 +651,7 @@ namespace Rect
         /// <summary>
         /// 获得矩阵中 高比款 大于0 的矩阵 再让 contains 这些矩阵全部删除
         /// </summary>
-        public static List<Rectangle> filterVerticalWidthAndHeightRate(List<Rectangle> rectList, float minRate, bool getNotInclude)
+        public static List<Rectangle> filterVerticalWidthAndHeightRate(List<Rectangle> rectList, float minRate, bool getNotInclude = false)
         {
             List<Rectangle> newRectList = new List<Rectangle>();
             for (int i = 0; i < rectList.Count; i++)
@@ -696,7 +696,7 @@ namespace Rect
         /// <summary>
         /// 获得矩阵中 高比款 大于0 的矩阵 再让 contains 这些矩阵全部删除
         /// </summary>
-        public static List<Rectangle> filterVerticalWidthAndHeightRate(List<Rectangle> rectList, float minRate, float maxRate, bool getNotInclude)
+        public static List<Rectangle> filterVerticalWidthAndHeightRate(List<Rectangle> rectList, float minRate, float maxRate, bool getNotInclude = false)
         {
             List<Rectangle> newRectList = new List<Rectangle>();
             for (int i = 0; i < rectList.Count; i++)
