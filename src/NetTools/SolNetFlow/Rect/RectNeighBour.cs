@@ -12,7 +12,8 @@ namespace Rect
             for (int i = 0; i < rectList.Count; i++)
             {
                 Rectangle neighbour = rectList[i];
-
+                if (RectDistance.calDistance(rect, neighbour) < distValve)
+                    count++;
             }
             return count;
 
