@@ -1,8 +1,6 @@
-using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
-using DllDetailRect;
 using Xunit;
 
 namespace Rect.Tests
@@ -12,13 +10,7 @@ namespace Rect.Tests
         static string[] runCombine(bool writePhaseLog, bool writeDetailLog)
         {
             List<Rectangle> rectList = new List<Rectangle> { new Rectangle(10, 10, 40, 40), new Rectangle(60, 10, 40, 40) };
-            string id = Guid.NewGuid().ToString();
-            List<DetailRect> drList = new List<DetailRect>();
-            foreach (Rectangle rect in rectList)
-            {
-                drList.Add(new DetailRect(rect, new List<Point> { rect.Location }));
-            }
-            DetailRectUtil.setDetailRectList(id, drList);
+            string id = TestPage.storeDetailRects(rectList);
             string page = TestPage.draw(200, 100, rectList);
             string debugDir = Path.Combine(TestPage.newFolder(), "steps");
             List<Rectangle> allSplittedRectList;

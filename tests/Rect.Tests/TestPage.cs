@@ -1,7 +1,9 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using DllDetailRect;
 using Xunit;
 
 // Para and DetailRectUtil hold static state: the tests run one at a time.
@@ -9,9 +11,26 @@ using Xunit;
 
 namespace Rect.Tests
 {
-    // A page the tests make: a new temporary folder and a PNG with black strokes on white.
+    // A page the tests make: a new temporary folder, a PNG with black strokes on white, and the
+    // detail rects of its parts stored under a new id, as the OCR program hands them in.
     static class TestPage
     {
+        public static string storeDetailRects(List<Rectangle> partList)
+        {
+            List<DetailRect> drList = new List<DetailRect>();
+            foreach (Rectangle part in partList)
+            {
+                List<Point> pointList = new List<Point>();
+                for (int x = part.Left; x < part.Right; x++)
+                    for (int y = part.Top; y < part.Bottom; y++)
+                        pointList.Add(new Point(x, y));
+                drList.Add(new DetailRect(part, pointList));
+            }
+            string id = Guid.NewGuid().ToString();
+            DetailRectUtil.setDetailRectList(id, drList);
+            return id;
+        }
+
         public static string newFolder()
         {
             string dir = Path.Combine(Path.GetTempPath(), "RectTests", Path.GetRandomFileName());

@@ -194,7 +194,7 @@ debug_backGroundFileName, filteredRectList2, "after", "00600_combineSplitChinese
             DebugHelper.ShowRectInGraph(
 debug_backGroundFileName, filteredRectList2, "before", "verticalCombineGiantAndLittle", 1, 1, writePhaseLog, writeDetailLog, debugDir
 );
-            filteredRectList2 = RectCombineGiantAndLittle.upDownCombineGiantAndLittle(filteredRectList1, averageHeight, debug_backGroundFileName, writePhaseLog, writeDetailLog, debugDir
+            filteredRectList2 = RectCombineGiantAndLittle.upDownCombineGiantAndLittle(filteredRectList2, averageHeight, debug_backGroundFileName, writePhaseLog, writeDetailLog, debugDir
                 );
             DebugHelper.ShowRectInGraph(
 debug_backGroundFileName, filteredRectList2, "after", "verticalCombineGiantAndLittle", 1, 1, writePhaseLog, writeDetailLog, debugDir
@@ -203,9 +203,9 @@ debug_backGroundFileName, filteredRectList2, "after", "verticalCombineGiantAndLi
 debug_backGroundFileName, filteredRectList2, "before", "horizonCombineLittleAndLittle", 1, 1, writePhaseLog, writeDetailLog, debugDir
 );
             DebugHelper.ShowRectInGraph(
-debug_backGroundFileName, filteredRectList1, "after", "00600_combineSplitChinese", 1, 1, writePhaseLog, writeDetailLog, debugDir
+debug_backGroundFileName, filteredRectList2, "after", "00600_combineSplitChinese", 1, 1, writePhaseLog, writeDetailLog, debugDir
 );
-            return filteredRectList1;
+            return filteredRectList2;
 
         }
 
