@@ -74,6 +74,28 @@ namespace Rect.Tests
         }
 
         [Fact]
+        public void TreeLinesNoiseKeysAndLineDistances()
+        {
+            Rectangle farLine = new Rectangle(300, 300, 100, 2);
+            Assert.Equal(new List<Rectangle> { farLine },
+                RectFilter.filterTreeLineInChar(new List<Rectangle> { new Rectangle(70, 80, 100, 2), farLine }, new List<Rectangle> { new Rectangle(100, 100, 40, 40) }));
+
+            Rectangle ch = new Rectangle(0, 0, 40, 40), dash = new Rectangle(0, 300, 40, 6), thin = new Rectangle(300, 0, 6, 40);
+            List<Rectangle> list = new List<Rectangle> { ch, new Rectangle(100, 100, 3, 3), new Rectangle(0, 200, 200, 4), dash, thin };
+            Assert.Equal(new List<Rectangle> { ch, dash, thin }, RectFilter.removeVoice(list, new List<Rectangle>(), 40, 40, null, false, false));
+
+            Rectangle letter = new Rectangle(30, 30, 15, 15), spaceBar = new Rectangle(10, 100, 300, 40);
+            List<Rectangle> keyList = new List<Rectangle> { new Rectangle(10, 10, 60, 60), spaceBar, new Rectangle(100, 10, 40, 40) };
+            using (Bitmap keyboard = new Bitmap(400, 200))
+            {
+                Assert.Equal(new List<Rectangle> { letter, spaceBar }, RectFilter.getAllPossibleKeyboardKeyRectList(keyboard, keyList, new List<Rectangle> { letter }));
+            }
+
+            List<Rectangle> verticalLines = new List<Rectangle> { new Rectangle(0, 0, 2, 100), new Rectangle(50, 0, 2, 100) };
+            Assert.Equal(8f, RectFilter.getNearestHorizonDistance(verticalLines, new Rectangle(10, 10, 5, 5)));
+        }
+
+        [Fact]
         public void SplitsRectsIntoGroupsByDistance()
         {
             Rectangle a = new Rectangle(10, 10, 10, 10), b = new Rectangle(25, 10, 10, 10), c = new Rectangle(40, 12, 10, 10);

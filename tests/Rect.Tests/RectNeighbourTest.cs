@@ -42,7 +42,7 @@ namespace Rect.Tests
         }
 
         [Fact]
-        public void SearchesJoinTheTwoPartsOfADoorCharAndSaveAPicture()
+        public void SearchesJoinTheTwoPartsOfACharAndSaveAPicture()
         {
             string oldDir = Para.debugDir;
             Para.debugDir = TestPage.newFolder();
@@ -54,6 +54,9 @@ namespace Rect.Tests
                 Assert.Equal(new List<Rectangle> { other, new Rectangle(10, 10, 90, 100) },
                     RectSearch.getSpecialChinesePart_door(page, new List<Rectangle> { thinPart, widePart, other }, 100));
                 Assert.True(File.Exists(Path.Combine(Para.debugDir, "getSpecialChinesePart_door_after_1_1.png")));
+                Assert.Equal(new List<Rectangle> { other, new Rectangle(10, 10, 90, 100) },
+                    RectSearch.getSpecialChinesePart_LeftRightStruct(page, new List<Rectangle> { thinPart, widePart, other }, 100));
+                Assert.True(File.Exists(Path.Combine(Para.debugDir, "getSpecialChinesePart_LeftRightStruct_after_1_1.png")));
             }
             finally
             {
