@@ -31,6 +31,12 @@ namespace Rect.Tests
             new List<Rectangle> { c(30, 10), c(30, 60), c(30, 110) }
         };
 
+        // two rows whose boxes cross: y 100-170 and 110-190
+        static readonly List<List<Rectangle>> crossingRows = new List<List<Rectangle>>
+        {
+            new List<Rectangle> { new Rectangle(10, 100, 30, 70) }, new List<Rectangle> { new Rectangle(10, 110, 30, 80) }
+        };
+
         static Color pixel(PictureBox picBox, int x, int y)
         {
             return ((Bitmap)picBox.Image).GetPixel(x, y);
@@ -51,11 +57,8 @@ namespace Rect.Tests
             Assert.Equal(2, row);
             Assert.Equal(3, col);
             Assert.Equal(columns, arrange.arrangeRect(columnPage(), 40, 40, true));
-            Assert.True(RectArrange.needPlain(arrangeList));
-            Assert.False(RectArrange.needPlain(new List<List<Rectangle>>
-            {
-                new List<Rectangle> { new Rectangle(10, 10, 30, 20) }, new List<Rectangle> { new Rectangle(200, 50, 30, 20) }
-            }));
+            Assert.False(RectArrange.needPlain(arrangeList));
+            Assert.True(RectArrange.needPlain(crossingRows));
         }
 
         [Fact]
@@ -98,7 +101,8 @@ namespace Rect.Tests
             List<List<Rectangle>> arrangeList = arrange.arrangeRect(rowPage(), 40, 40, false);
             Assert.Equal(rows, arrangeList);
             Assert.Equal(columns, arrange.arrangeRect(columnPage(), 40, 40, true));
-            Assert.True(RectArrangeForAnalysisGoogleResult.needPlain(arrangeList));
+            Assert.False(RectArrangeForAnalysisGoogleResult.needPlain(arrangeList));
+            Assert.True(RectArrangeForAnalysisGoogleResult.needPlain(crossingRows));
             int row, col;
             arrange.getRowAndCol(arrangeList, out row, out col);
             Assert.Equal(2, row);

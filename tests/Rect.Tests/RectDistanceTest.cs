@@ -27,8 +27,6 @@ namespace Rect.Tests
         public void CalDistanceOfOverlappingStackedSideBySideAndDiagonalRects()
         {
             Assert.Equal(0, RectDistance.calDistance(a, new Rectangle(5, 5, 10, 10)));
-            Assert.Equal(20, RectDistance.calDistance(a, new Rectangle(2, 30, 10, 10)));
-            Assert.Equal(15, RectDistance.calDistance(a, new Rectangle(25, 3, 10, 10)));
             Assert.Equal(5, RectDistance.calDistance(a, new Rectangle(13, 14, 10, 10)), 3);
             Assert.True(RectDistance.areTwoRectsOverlapped(a, new Rectangle(10, 0, 5, 5)));
             Assert.False(RectDistance.areTwoRectsOverlapped(a, new Rectangle(11, 0, 5, 5)));

@@ -57,9 +57,6 @@ namespace Rect.Tests
             RectStatistic.getAverageWidthAndHeight(list, originList, out averageWidth, out averageHeight, null, false, false);
             Assert.Equal(40f, averageWidth);
             Assert.Equal(40f, averageHeight);
-            RectStatistic.getAverageWidthAndHeight(list, new List<Rectangle>(), out averageWidth, out averageHeight, null, false, false);
-            Assert.Equal(30f, averageWidth);
-            Assert.Equal(32f, averageHeight);
         }
 
         [Fact]

@@ -29,7 +29,7 @@ namespace Rect
             {
                 Rectangle preline = list[i];
                 Rectangle nextline = list[i + 1];
-                if (preline.X + preline.Height > nextline.X)
+                if (preline.Y + preline.Height > nextline.Y)
                 {
                     return true;
                 }

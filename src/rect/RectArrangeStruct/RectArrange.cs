@@ -20,7 +20,7 @@ namespace Rect
             {
                 Rectangle rect = allRectList[i];
                 Rectangle rect2 = allRectList[i + 1];
-                if (rect.X + rect.Height > rect2.X)
+                if (rect.Y + rect.Height > rect2.Y)
                 {
                     return true;
                 }
