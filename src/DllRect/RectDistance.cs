@@ -384,7 +384,7 @@ namespace Rect
             rect2Y[3] = rect2.Y + rect2.Height;
 
 
-            float result = 10000;
+            float result = float.MaxValue;
 
             for (int i = 0; i < 4; i++)
             {

@@ -285,7 +285,7 @@ namespace Rect {
                 return row;
             }
             Rectangle rect = findFirstRect(rectList);
-            if (rect.X > 0) {
+            if (rect.X >= 0) {
                 row.Add(rect);
                 rectList.Remove(rect);
                 drawRect(rect);
@@ -298,7 +298,7 @@ namespace Rect {
             while (true) {
                 Rectangle nextRect = getNextRectInRow(rectList, row,yValve);
                 
-                if (nextRect.X > 0) {
+                if (nextRect.X >= 0) {
                     rectList.Remove(nextRect);
                     row.Add(nextRect);
                     drawRect(nextRect);
@@ -318,7 +318,7 @@ namespace Rect {
             }
 
             Rectangle rect = findFirstRect(rectList);            
-            if (rect.X > 0) {
+            if (rect.X >= 0) {
                 col.Add(rect);
                 rectList.Remove(rect);
             } else {
@@ -329,7 +329,7 @@ namespace Rect {
             while (true) {
                 Rectangle nextRect = getNextRectInCol(rectList, col,xValve);
                 
-                if (nextRect.X > 0) {
+                if (nextRect.X >= 0) {
                     rectList.Remove(nextRect);
                     col.Add(nextRect);
                 } else {

@@ -284,7 +284,7 @@ namespace Rect {
                 return row;
             }
             Rectangle rect = findFirstNotShortAndThinRect(rectList);
-            if (rect.X > 0) {
+            if (rect.X >= 0) {
                 row.Add(rect);
                 rectList.Remove(rect);
                 drawRect(rect);
@@ -296,7 +296,7 @@ namespace Rect {
 
             while (true) {
                 Rectangle nextRect = getNextRectInRow(rectList, row, 10);
-                if (nextRect.X > 0) {
+                if (nextRect.X >= 0) {
                     rectList.Remove(nextRect);
                     row.Add(nextRect);
                     drawRect(nextRect);
@@ -314,7 +314,7 @@ namespace Rect {
             }
 
             Rectangle rect = findFirstNotShortAndThinRect(rectList);
-            if (rect.X > 0) {
+            if (rect.X >= 0) {
                 col.Add(rect);
                 rectList.Remove(rect);
             } else {
@@ -324,7 +324,7 @@ namespace Rect {
             }
             while (true) {
                 Rectangle nextRect = getNextRectInCol(rectList, col, 5);
-                if (nextRect.X > 0) {
+                if (nextRect.X >= 0) {
                     rectList.Remove(nextRect);
                     col.Add(nextRect);
                 } else {

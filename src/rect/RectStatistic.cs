@@ -222,6 +222,7 @@ namespace Rect
                         }
                     }
                 }
+                if (count == 0) count = 1;
                 if (isSkqs)
                 {
                     averageWidth = widthSum / count;

@@ -134,6 +134,27 @@ namespace Rect.Tests
             Assert.Empty(arrange.getLineList(scattered));
         }
 
+        // a char at the left edge of the page, x = 0, is not the "none found" of the search
+        static List<Rectangle> edgeRow() { return new List<Rectangle> { c(50, 10), c(0, 12) }; }
+        static List<Rectangle> edgeCol() { return new List<Rectangle> { c(2, 10), c(0, 60) }; }
+
+        [Fact]
+        public void ACharAtTheLeftEdgeStaysInItsRowAndColumn()
+        {
+            Assert.Single(new RectArrange().arrangeRect(edgeRow(), 40, 40, false));
+            Assert.Single(new RectArrange().arrangeRect(edgeCol(), 40, 40, true));
+            Assert.Single(new RectArrangeNew().arrangeRect(edgeRow(), 40, 40, false));
+            Assert.Single(new RectArrangeNew().arrangeRect(edgeCol(), 40, 40, true));
+            Assert.Single(new RectArrangeForAnalysisGoogleResult().arrangeRect(edgeRow(), 40, 40, false));
+            Assert.Single(new RectArrangeForAnalysisGoogleResult().arrangeRect(edgeCol(), 40, 40, true));
+            Assert.Single(new RectArrangeForSizeEstimate().arrangeRect(edgeRow(), false));
+            Assert.Single(new RectArrangeForSizeEstimate().arrangeRect(edgeCol(), true));
+            Assert.Single(new RectArrangeLine().arrangeRect(edgeRow(), false));
+            Assert.Single(new RectArrangeLine().arrangeRect(edgeCol(), true));
+            Assert.Single(new RectArrangeFamilyTreeGraphNode().arrangeRectByRow(edgeRow()));
+            Assert.Single(new RectArrangeFamilyTreeGraphNode().arrangeRectByCol(edgeCol()));
+        }
+
         [Fact]
         public void ArrangesTheNodesOfAFamilyTree()
         {

@@ -45,6 +45,12 @@ namespace Rect.Tests
             List<Rectangle> upDown = new List<Rectangle> { upper, lower };
             Assert.Equal(new List<Rectangle> { upperLower },
                 RectCombineMix.execVerticalCombineRect(upDown, new List<Rectangle>(upDown), TestPage.storeDetailRects(upDown), 10, bg, 300, 100));
+            // a pair too large to join does not make the search skip X and Y
+            List<Rectangle> pairs = tooLargePairsPage();
+            Assert.Equal(new List<Rectangle> { A, C, B, D, XY },
+                RectCombineMix.execVerticalCombineRect(pairs, 40, new List<Rectangle>(pairs), TestPage.storeDetailRects(pairs), 10, bg, 300, 100));
+            Assert.Equal(new List<Rectangle> { A, C, B, D, XY },
+                RectCombineMixVertical.execUpDownCombineRect(pairs, 40, new List<Rectangle>(pairs), TestPage.storeDetailRects(pairs), 10, bg, 300, 100));
         }
 
         [Fact]
@@ -64,6 +70,11 @@ namespace Rect.Tests
             // the wider stroke on top is not the upper half of a char
             List<Rectangle> wideOnTop = new List<Rectangle> { new Rectangle(10, 10, 40, 6), new Rectangle(15, 30, 30, 6) };
             Assert.Equal(new List<Rectangle>(wideOnTop), RectCombineMixVertical.execVerticalCombineTwo(page, 40, wideOnTop, "none", bg, 200, 100));
+            // a flat pair too large to join does not make the search skip the next pair
+            Rectangle wide1 = new Rectangle(0, 0, 70, 10), wide2 = new Rectangle(0, 20, 70, 10), wide3 = new Rectangle(200, 0, 70, 10), wide4 = new Rectangle(200, 20, 70, 10);
+            List<Rectangle> flatPairs = new List<Rectangle> { wide1, new Rectangle(100, 0, 30, 6), wide3, new Rectangle(100, 14, 30, 8), wide2, wide4 };
+            Assert.Equal(new List<Rectangle> { wide1, wide3, wide2, wide4, new Rectangle(100, 0, 30, 22) },
+                RectCombineMixVertical.execVerticalCombineTwo(flatPairs, 40, new List<Rectangle>(flatPairs), TestPage.storeDetailRects(flatPairs), bg, 300, 100));
         }
     }
 }

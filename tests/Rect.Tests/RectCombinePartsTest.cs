@@ -75,6 +75,8 @@ namespace Rect.Tests
             Rectangle c = new Rectangle(120, 10, 40, 40), d = new Rectangle(170, 10, 40, 40);
             Assert.Equal(new List<Rectangle> { new Rectangle(10, 10, 90, 40), mark, new Rectangle(120, 10, 90, 40) },
                 RectCombineRectBetweenComma.CombineRectBetweenComma(new List<Rectangle> { d, mark, a, c, b }, new List<Rectangle> { mark }));
+            // a row that ends in a comma gets no empty rect after it
+            Assert.Equal(new List<Rectangle> { a, mark }, RectCombineRectBetweenComma.CombineRectBetweenComma(new List<Rectangle> { mark, a }, new List<Rectangle> { mark }));
         }
 
         [Fact]

@@ -21,6 +21,14 @@ namespace Rect.Tests
             return new List<Rectangle> { whole, upper, lower, left, right, stuck, comma };
         }
 
+        // A and B, C and D are too large joined; X over Y makes one char
+        public static readonly Rectangle A = new Rectangle(0, 0, 40, 50), B = new Rectangle(0, 55, 40, 20), C = new Rectangle(200, 0, 40, 50), D = new Rectangle(200, 55, 40, 20);
+        public static readonly Rectangle X = new Rectangle(100, 0, 40, 18), Y = new Rectangle(100, 22, 40, 18), XY = new Rectangle(100, 0, 40, 40);
+        public static List<Rectangle> tooLargePairsPage()
+        {
+            return new List<Rectangle> { A, X, C, Y, B, D };
+        }
+
         static List<Rectangle> combine(Bitmap cannyImage, out List<Rectangle> allSplittedRectList)
         {
             List<Rectangle> page = rowPage();
@@ -36,6 +44,12 @@ namespace Rect.Tests
             List<Rectangle> expected = new List<Rectangle> { whole, comma, upperLower, leftRight, stuck1, stuck2 };
             Assert.Equal(expected, combine(null, out allSplittedRectList));
             Assert.Equal(new List<Rectangle> { stuck1, stuck2 }, allSplittedRectList);
+            // without splitting, the joined parts are kept and the stuck chars stay one rect
+            List<Rectangle> page = rowPage();
+            float averageWidth, averageHeight;
+            Assert.Equal(new List<Rectangle> { whole, comma, upperLower, leftRight, stuck },
+                RectCombine.combineRect(page, rowPage(), out allSplittedRectList, TestPage.storeDetailRects(page), 40, out averageWidth, out averageHeight,
+                    40, 40, null, false, false, null, 300, 100, splitAdjonChar: false));
 
             string oldDir = Para.debugDir;
             Para.debugDir = TestPage.newFolder();
@@ -71,6 +85,14 @@ namespace Rect.Tests
             Assert.Equal(originList, RectCombine.execVerticalCombineRect(originList, 40, new List<Rectangle>(originList), farId, 10, null, 100, 100));
             // with no detail rects stored nothing joins
             Assert.Equal(originList, RectCombine.execVerticalCombineRect(originList, 40, new List<Rectangle>(originList), "none", 10, null, 100, 100));
+
+            // a pair too large to join does not make the search skip X and Y
+            List<Rectangle> pairs = tooLargePairsPage();
+            Assert.Equal(new List<Rectangle> { A, C, B, D, XY },
+                RectCombine.execVerticalCombineRect(pairs, 40, new List<Rectangle>(pairs), TestPage.storeDetailRects(pairs), 10, null, 300, 100));
+            // the last rect joins its left part, then the joined rect its right part: each part ends in one rect
+            List<Rectangle> row = new List<Rectangle> { new Rectangle(50, 24, 8, 7), new Rectangle(0, 36, 17, 7), new Rectangle(25, 48, 23, 6), new Rectangle(50, 48, 9, 6) };
+            Assert.Equal(new List<Rectangle> { new Rectangle(0, 24, 59, 30) }, RectCombine.execLeftRightCombineRect(row, new List<Rectangle>(row), 10, null, 100, 100));
         }
 
         [Fact]

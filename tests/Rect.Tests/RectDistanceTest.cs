@@ -28,6 +28,7 @@ namespace Rect.Tests
         {
             Assert.Equal(0, RectDistance.calDistance(a, new Rectangle(5, 5, 10, 10)));
             Assert.Equal(5, RectDistance.calDistance(a, new Rectangle(13, 14, 10, 10)), 3);
+            Assert.Equal(268.7, RectDistance.calDistance(a, new Rectangle(200, 200, 10, 10)), 1);
             Assert.True(RectDistance.areTwoRectsOverlapped(a, new Rectangle(10, 0, 5, 5)));
             Assert.False(RectDistance.areTwoRectsOverlapped(a, new Rectangle(11, 0, 5, 5)));
         }

@@ -56,6 +56,11 @@ namespace Rect.Tests
             Assert.Equal(new List<Rectangle> { tall }, RectFilter.filterVerticalWidthAndHeightRate(list, 2f));
             Assert.Equal(new List<Rectangle> { square }, RectFilter.filterVerticalWidthAndHeightRate(list, 2f, true));
             Assert.Equal(new List<Rectangle> { square }, RectFilter.filterVerticalWidthAndHeightRate(list, 0.5f, 2f));
+
+            // the rates are fractions, and a rect with no height or width is no error
+            Rectangle flat = new Rectangle(0, 0, 10, 0), upright0 = new Rectangle(0, 0, 0, 10);
+            Assert.Equal(new List<Rectangle> { flat }, RectFilter.filterFat(new List<Rectangle> { new Rectangle(0, 0, 45, 30), flat }, 1.2f, 40));
+            Assert.Equal(new List<Rectangle> { upright0 }, RectFilter.filterGiant(new List<Rectangle> { new Rectangle(0, 0, 30, 45), upright0 }, 1.2f, 40));
         }
 
         [Fact]
@@ -83,6 +88,8 @@ namespace Rect.Tests
             Rectangle ch = new Rectangle(0, 0, 40, 40), dash = new Rectangle(0, 300, 40, 6), thin = new Rectangle(300, 0, 6, 40);
             List<Rectangle> list = new List<Rectangle> { ch, new Rectangle(100, 100, 3, 3), new Rectangle(0, 200, 200, 4), dash, thin };
             Assert.Equal(new List<Rectangle> { ch, dash, thin }, RectFilter.removeVoice(list, new List<Rectangle>(), 40, 40, null, false, false));
+            // 9/40 is not under the thin rate 0.2; a line of no height is noise
+            Assert.Empty(RectFilter.removeVoice(new List<Rectangle> { new Rectangle(0, 0, 9, 40), new Rectangle(100, 0, 20, 0) }, new List<Rectangle>(), 40, 40, null, false, false));
 
             Rectangle letter = new Rectangle(30, 30, 15, 15), spaceBar = new Rectangle(10, 100, 300, 40);
             List<Rectangle> keyList = new List<Rectangle> { new Rectangle(10, 10, 60, 60), spaceBar, new Rectangle(100, 10, 40, 40) };
@@ -104,6 +111,8 @@ namespace Rect.Tests
             Assert.Equal(2, groupList.Count);
             Assert.Equal(new List<Rectangle> { a, b, c }, groupList[0]);
             Assert.Equal(new List<Rectangle> { far }, groupList[1]);
+            // a rect at the left edge of the page, x = 0, is found too
+            Assert.Single(RectGroup.splitRectListByDistance(new List<Rectangle> { new Rectangle(5, 0, 10, 10), new Rectangle(0, 15, 10, 10) }, 8));
         }
     }
 }

@@ -57,6 +57,10 @@ namespace Rect.Tests
             RectStatistic.getAverageWidthAndHeight(list, originList, out averageWidth, out averageHeight, null, false, false);
             Assert.Equal(40f, averageWidth);
             Assert.Equal(40f, averageHeight);
+            // no rect is char shaped: the averages are 0, as for no rects, not NaN
+            RectStatistic.getAverageWidthAndHeight(new List<Rectangle> { new Rectangle(0, 0, 10, 40) }, new List<Rectangle>(), out averageWidth, out averageHeight, null, false, false);
+            Assert.Equal(0f, averageWidth);
+            Assert.Equal(0f, averageHeight);
         }
 
         [Fact]

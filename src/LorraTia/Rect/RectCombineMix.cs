@@ -258,11 +258,11 @@ debug_backGroundFileName, filteredRectList2, "after", "00600_combineSplitChinese
                             //如果垂直方向
                             if (RectCalArrange.isVerticalDirection(rectI, rectJ))
                             {
-                                m++;
-                                k++;
                                 i++;
                                 if (rectTmp.Width < roundSize * 1.5 && rectTmp.Height < roundSize * 1.5)
                                 {
+                                    m++;
+                                    k++;
                                     if (!rectI.Equals(rectJ))
                                     {
                                         DetailRect rectI_Detail = DetailRectUtil.GetDetailRectByRect(originRectList, detailRectList, rectI);
@@ -286,6 +286,10 @@ debug_backGroundFileName, filteredRectList2, "after", "00600_combineSplitChinese
                                     if (m < rectList.Count - 1)
                                     {
                                         rectI = rectList[m];
+                                    }
+                                    else
+                                    {
+                                        rectI = rectTmp;
                                     }
                                     
                                 }
@@ -371,6 +375,10 @@ debug_backGroundFileName, filteredRectList2, "after", "00600_combineSplitChinese
                                     {
                                         rectI = rectList[m];
                                     }
+                                    else
+                                    {
+                                        rectI = rectTmp;
+                                    }
 
                                 }
 
@@ -443,6 +451,10 @@ debug_backGroundFileName, filteredRectList2, "after", "00600_combineSplitChinese
                                     if (m < rectList.Count - 1)
                                     {
                                         rectI = rectList[m];
+                                    }
+                                    else
+                                    {
+                                        rectI = rectTmp;
                                     }
                                 }
                             }
@@ -546,6 +558,10 @@ debug_backGroundFileName, filteredRectList2, "after", "00600_combineSplitChinese
                             {
                                 rectI = rectList[m];
                             }
+                            else
+                            {
+                                rectI = combineRectangle;
+                            }
 
                         }
 
@@ -618,6 +634,10 @@ debug_backGroundFileName, filteredRectList2, "after", "00600_combineSplitChinese
                             if (m < rectList.Count - 1)
                             {
                                 rectI = rectList[m];
+                            }
+                            else
+                            {
+                                rectI = rectTmp;
                             }
 
                         }
@@ -697,6 +717,10 @@ debug_backGroundFileName, filteredRectList2, "after", "00600_combineSplitChinese
                             if (m < rectList.Count - 1)
                             {
                                 rectI = rectList[m];
+                            }
+                            else
+                            {
+                                rectI = rectTmp;
                             }
                         }
 
@@ -801,6 +825,10 @@ debug_backGroundFileName, filteredRectList2, "after", "00600_combineSplitChinese
                                 if (m < rectList.Count - 1)
                                 {
                                     rectI = rectList[m];
+                                }
+                                else
+                                {
+                                    rectI = rectTmp;
                                 }
                             }
                         }

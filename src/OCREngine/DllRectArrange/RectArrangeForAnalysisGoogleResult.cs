@@ -399,7 +399,7 @@ namespace Rect
             // 首先从list中查找中标准rect size的
             Rectangle firstRect = findFirstNotShortAndThinRect(rectList, averageWidth, averageHeight);
 
-            if (firstRect.X > 0)
+            if (firstRect.X >= 0)
             {
                 newRow.Add(firstRect);
                 rectList.Remove(firstRect);
@@ -417,7 +417,7 @@ namespace Rect
             while (true)
             {
                 Rectangle neighbour = getNextRectInRow(rectList, newRow, averageHeight * Const.rowOffsetRate);
-                if (neighbour.X > 0)
+                if (neighbour.X >= 0)
                 {
                     rectList.Remove(neighbour);
                     newRow.Add(neighbour);
@@ -441,7 +441,7 @@ namespace Rect
 
             Rectangle firstRect = findFirstNotShortAndThinRect(rectList, averageWidth, averageHeight);
 
-            if (firstRect.X > 0)
+            if (firstRect.X >= 0)
             {
                 newCol.Add(firstRect);
                 rectList.Remove(firstRect);
@@ -457,7 +457,7 @@ namespace Rect
             while (true)
             {
                 Rectangle neighbour = getNextRectInCol(rectList, newCol, averageWidth * Const.colOffsetRate);
-                if (neighbour.X > 0 )
+                if (neighbour.X >= 0 )
                 {
                     rectList.Remove(neighbour);
                     newCol.Add(neighbour);

@@ -360,7 +360,7 @@ namespace Rect
             // 首先从list中查找中标准rect size的
             Rectangle firstRect = findFirstNotShortAndThinRect(rectList, averageWidth, averageHeight);
 
-            if (firstRect.X > 0)
+            if (firstRect.X >= 0)
             {
                 newRow.Add(firstRect);
                 rectList.Remove(firstRect);
@@ -380,7 +380,7 @@ namespace Rect
             {
                 Rectangle neighbour = getNextRectInRow(rectList, newRow,averageHeight * Const.rowOffsetRate,averageWidth,averageHeight);
 
-                if (neighbour.X > 0)
+                if (neighbour.X >= 0)
                 {
                     rectList.Remove(neighbour);
                     newRow.Add(neighbour);
@@ -405,7 +405,7 @@ namespace Rect
 
             Rectangle firstRect = findFirstNotShortAndThinRect(rectList,averageWidth, averageHeight);
 
-            if (firstRect.X > 0)
+            if (firstRect.X >= 0)
             {
                 newCol.Add(firstRect);
                 rectList.Remove(firstRect);
@@ -421,7 +421,7 @@ namespace Rect
             while (true)
             {
                 Rectangle neighbour = getNextRectInCol(rectList, newCol, averageWidth * Const.colOffsetRate,averageWidth,averageHeight);
-                if (neighbour.X > 0)
+                if (neighbour.X >= 0)
                 {
                     rectList.Remove(neighbour);
                     newCol.Add(neighbour);
@@ -450,7 +450,7 @@ namespace Rect
 
                 Rectangle rect = getRect(rectList, x, 5);
 
-                if (rect.X > 0)
+                if (rect.X >= 0)
                 {
                     rectList.Remove(rect);
                     newCol.Add(rect);

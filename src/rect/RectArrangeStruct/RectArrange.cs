@@ -423,7 +423,7 @@ namespace Rect
             if (rectList == null || rectList.Count == 0)
                 return row;
             Rectangle rect = findFirstNotShortAndThinRect(rectList, averageWidth, averageHeight);
-            if (rect.X > 0)
+            if (rect.X >= 0)
             {
                 row.Add(rect);
                 rectList.Remove(rect);
@@ -438,7 +438,7 @@ namespace Rect
             while (true)
             {
                 Rectangle nextRect = getNextRectInRow(rectList, row, averageHeight*DllConst.Const.rowOffsetRate, averageWidth, averageHeight);
-                if (nextRect.X > 0)
+                if (nextRect.X >= 0)
                 {
                     rectList.Remove(nextRect);
                     row.Add(nextRect);
@@ -455,7 +455,7 @@ namespace Rect
             if (rectList == null || rectList.Count == 0)
                 return row;
             Rectangle rect = findFirstNotShortAndThinRect_english(rectList, averageWidth, averageHeight);
-            if (rect.X > 0)
+            if (rect.X >= 0)
             {
                 row.Add(rect);
                 rectList.Remove(rect);
@@ -470,7 +470,7 @@ namespace Rect
             while (true)
             {
                 Rectangle nextRect = getNextRectInRow_English(rectList, row, averageHeight, averageWidth, averageHeight);
-                if (nextRect.X > 0)
+                if (nextRect.X >= 0)
                 {
                     rectList.Remove(nextRect);
                     row.Add(nextRect);
@@ -489,7 +489,7 @@ namespace Rect
             if (rectList == null || rectList.Count == 0)
                 return col;
             Rectangle rect = findFirstNotShortAndThinRect(rectList, averageWidth, averageHeight);
-            if (rect.X > 0)
+            if (rect.X >= 0)
             {
                 col.Add(rect);
                 rectList.Remove(rect);
@@ -503,7 +503,7 @@ namespace Rect
             while (true)
             {
                 Rectangle nextRect = getNextRectInCol(rectList, col, averageWidth*DllConst.Const.colOffsetRate,averageWidth,averageHeight);
-                if (nextRect.X > 0)
+                if (nextRect.X >= 0)
                 {
                     rectList.Remove(nextRect);
                     col.Add(nextRect);
@@ -525,7 +525,7 @@ namespace Rect
             {
                 float averageX = RectStatistic.getAverageX(row);
                 Rectangle nextRect = getRect(rectList, averageX, 5);
-                if (nextRect.X > 0)
+                if (nextRect.X >= 0)
                 {
                     rectList.Remove(nextRect);
                     row.Add(nextRect);

@@ -245,7 +245,7 @@ namespace Rect
             if (rectList == null || rectList.Count == 0)
                 return row;
             Rectangle rect = findFirstNotShortAndThinRect(rectList);
-            if (rect.X>0)
+            if (rect.X>=0)
             {
                 row.Add(rect);
                 rectList.Remove(rect);
@@ -260,7 +260,7 @@ namespace Rect
             while (true)
             {
                 Rectangle nextRect = getNextRectInRow(rectList, row, 50);
-                if (nextRect.X > 0)
+                if (nextRect.X >= 0)
                 {
                     rectList.Remove(nextRect);
                     row.Add(nextRect);
@@ -279,7 +279,7 @@ namespace Rect
             if (rectList == null || rectList.Count == 0)
                 return row;
             Rectangle rect = findFirstNotShortAndThinRect(rectList);
-            if (rect.X > 0)
+            if (rect.X >= 0)
             {
                 row.Add(rect);
                 rectList.Remove(rect);
@@ -294,7 +294,7 @@ namespace Rect
             while (true)
             {
                 Rectangle nextRect = getNextRectInCol(rectList, row, 50);
-                if (nextRect.X > 0)
+                if (nextRect.X >= 0)
                 {
                     rectList.Remove(nextRect);
                     row.Add(nextRect);

@@ -195,10 +195,10 @@ namespace Rect {
                         }
                         double distance = RectDistance.calDistance(rootRect, nextRect);
                         if (RectCalArrange.isVerticalDirection(rootRect, nextRect)) {
-                            i++;
-                            j++;
                             combineCount++;
                             if (combineRect.Width < roundSize * 1.5 && combineRect.Height < roundSize * 1.5) {
+                                i++;
+                                j++;
                                 if (!rootRect.Equals(nextRect)) {
                                     DetailRect innerDetailRect1 = DetailRectUtil.GetDetailRectByRect(originRectList, detailRectList, rootRect);
                                     DetailRect innerDetailRect2 = DetailRectUtil.GetDetailRectByRect(originRectList, detailRectList, nextRect);
@@ -217,6 +217,9 @@ namespace Rect {
                                 needRecomibe = true;
                                 if (i < rectList.Count - 1) {
                                     rootRect = rectList[i];
+                                }
+                                else {
+                                    rootRect = combineRect;
                                 }
                             }
                         }
@@ -252,14 +255,14 @@ namespace Rect {
                         double distance = RectDistance.calDistance(rootRect, nextRect);
                         if (distance < verticlValue && canDetailCombine(originRectList, detailRectList, rootRect, nextRect)) {
                             if (RectCalArrange.isVerticalDirection(rootRect, nextRect)) {
-                                i++;
-                                j++;
                                 combineCount++;
                                 float ratio = (float)combineRect.Width / (float)combineRect.Height;
                                 if (ratio > 1.0f) {
                                     ratio = 1.0f / ratio;
                                 }
                                 if (combineRect.Width < roundSize * 1.2 && combineRect.Height < roundSize * 1.2 && ratio > 0.833) {
+                                    i++;
+                                    j++;
                                     if (!rootRect.Equals(nextRect)) {
                                         DetailRect innerDetailRect1 = DetailRectUtil.GetDetailRectByRect(originRectList, detailRectList, rootRect);
                                         DetailRect innerDetailRect2 = DetailRectUtil.GetDetailRectByRect(originRectList, detailRectList, nextRect);
@@ -275,6 +278,9 @@ namespace Rect {
                                     needRecomibe = true;
                                     if (i < rectList.Count - 1) {
                                         rootRect = rectList[i];
+                                    }
+                                    else {
+                                        rootRect = combineRect;
                                     }
                                 }
                             }
@@ -340,6 +346,9 @@ namespace Rect {
                             if (i < rectList.Count - 1) {
                                 rootRect = rectList[i];
                             }
+                            else {
+                                rootRect = combinedRect;
+                            }
                         }
                     }
                 }
@@ -386,6 +395,9 @@ namespace Rect {
                             if (i < rectList.Count - 1) {
                                 rootRect = rectList[i];
                             }
+                            else {
+                                rootRect = combinedRect;
+                            }
                         }
                     }
                 }
@@ -426,6 +438,9 @@ namespace Rect {
                             needRecomibe = true;
                             if (i < rectList.Count - 1) {
                                 rootRect = rectList[i];
+                            }
+                            else {
+                                rootRect = combinedRect;
                             }
                         }
                     }
@@ -477,6 +492,9 @@ namespace Rect {
                                 needRecomibe = true;
                                 if (i < rectList.Count - 1) {
                                     rootRect = rectList[i];
+                                }
+                                else {
+                                    rootRect = combinedRect;
                                 }
                             }
                         }

@@ -571,6 +571,8 @@ namespace Rect
                 DebugHelper.ShowRectInGraph(debug_backGroundFileName, allList, "after", "00600_combineSplitChinese", 1, 1,
                    writePhaseLog, writeDetailLog, debugDir);
             }
+            else
+                allList = noCharList;
            DebugHelper.ShowRectInGraph(debug_backGroundFileName, allList, "after", "00600_combineSplitChinese", 1, 1,
                  writePhaseLog, writeDetailLog, debugDir);
 
@@ -708,13 +710,13 @@ namespace Rect
                         {
                             if (RectCalArrange.isVerticalDirection(curArea, nextRect))
                             {
-                                i++;
-                                j++;
                                 /*图片分割小图片*/
                                 getcount++;
 
                                 if (combinedRect.Width < roundSize * 1.5 && combinedRect.Height < roundSize * 1.5)
                                 {
+                                    i++;
+                                    j++;
 
 
                                     if (!curArea.Equals(nextRect))
@@ -736,6 +738,8 @@ namespace Rect
 
                                     if(i<rectList.Count-1)
                                         curArea = rectList[i];
+                                    else
+                                        curArea = combinedRect;
                                 }
                             }
                         }
@@ -872,6 +876,8 @@ namespace Rect
 
                                 if (i < rectList.Count - 1)
                                     curArea = rectList[i];
+                                else
+                                    curArea = combinedRect;
                             }
                         }
                     }
@@ -927,6 +933,8 @@ namespace Rect
                                 getEqual = true;
                                 if (i < rectList.Count - 1)
                                     curArea = rectList[i];
+                                else
+                                    curArea = combinedRect;
                             }
                         }
 
@@ -999,6 +1007,8 @@ namespace Rect
 
                                     if (i < rectList.Count - 1)
                                         curArea = rectList[i];
+                                    else
+                                        curArea = combinedRect;
                                 }
                             }
                         }
@@ -1078,6 +1088,8 @@ namespace Rect
 
                             if (i < rectList.Count - 1)
                                 curArea = rectList[i];
+                            else
+                                curArea = newRect;
                         }
                     }
                 }
@@ -1131,6 +1143,8 @@ namespace Rect
 
                             if (i < rectList.Count - 1)
                                 curArea = rectList[i];
+                            else
+                                curArea = newRect;
                         }
                     }
                 }

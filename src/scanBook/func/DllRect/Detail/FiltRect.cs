@@ -300,7 +300,7 @@ namespace Rect
             for (int i = 0; i < rectList.Count; i++)
             {
                 Rectangle rect1 = rectList[i];
-                float whRate = (rect1.Width) / (rect1.Height);
+                float whRate = (rect1.Width) / (rect1.Height + 0.000001f);
                 float heightRate = (rect1.Height) / (averageHeight + 0.000001f);
                 float widthRate = (rect1.Width) / (averageWidth + 0.000001f);
                 if (whRate < 0.2 && heightRate < 1.3 && heightRate > (1.0 / 1.3))
@@ -488,7 +488,7 @@ namespace Rect
             for (int i = 0; i < rectList.Count; i++)
             {
                 Rectangle rect = rectList[i];
-                if (rect.Width / rect.Height < fatRate)
+                if (rect.Width / (rect.Height + 0.000001f) < fatRate)
                 {
                     //   横着放的 就保留
                     float heightRate = (float)averageHeight / rect.Height;
@@ -520,7 +520,7 @@ namespace Rect
             for (int i = 0; i < rectList.Count; i++)
             {
                 Rectangle rect = rectList[i];
-                if (rect.Height / rect.Width < heightRate)
+                if (rect.Height / (rect.Width + 0.000001f) < heightRate)
                 {
                     float widthRate = (float)averageWidth / rect.Width;
                     if (widthRate < 2 && widthRate > 0.5)

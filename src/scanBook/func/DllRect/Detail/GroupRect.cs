@@ -21,7 +21,7 @@ namespace Rect
                 singleGroup.Add(rect);
                 rectList.Remove(rect);
                 Rectangle nextRect = getNextRect(rectList, singleGroup, distance);
-                while (nextRect.Left > 0)
+                while (nextRect.Left >= 0)
                 {
                     singleGroup.Add(nextRect);
                     rectList.Remove(nextRect);

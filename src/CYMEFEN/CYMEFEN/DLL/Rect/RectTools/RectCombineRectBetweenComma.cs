@@ -30,8 +30,11 @@ namespace Rect
                     tempRectList.Add(data);
                 }
             }
-            Rectangle finalRect = RectCombine.combineRect(tempRectList);
-            allList.Add(finalRect);
+            if (tempRectList.Count > 0)
+            {
+                Rectangle finalRect = RectCombine.combineRect(tempRectList);
+                allList.Add(finalRect);
+            }
             tempRectList.Clear();
             return allList;
         }
