@@ -90,7 +90,7 @@ namespace Rect.Tests
             List<Rectangle> pairs = tooLargePairsPage();
             Assert.Equal(new List<Rectangle> { A, C, B, D, XY },
                 RectCombine.execVerticalCombineRect(pairs, 40, new List<Rectangle>(pairs), TestPage.storeDetailRects(pairs), 10, null, 300, 100));
-            // the last rect joins its left part, then the joined rect its right part: each part ends in one rect
+            // after the last rect joins a part, the joined rect, not the removed one, joins the next: no part ends in two rects
             List<Rectangle> row = new List<Rectangle> { new Rectangle(50, 24, 8, 7), new Rectangle(0, 36, 17, 7), new Rectangle(25, 48, 23, 6), new Rectangle(50, 48, 9, 6) };
             Assert.Equal(new List<Rectangle> { new Rectangle(0, 24, 59, 30) }, RectCombine.execLeftRightCombineRect(row, new List<Rectangle>(row), 10, null, 100, 100));
         }
