@@ -1590,11 +1590,11 @@ namespace Rect
         /// <returns></returns>
         public static System.Drawing.Rectangle combine(System.Drawing.Rectangle rect1, System.Drawing.Rectangle rect2)
         {
-            int x = (int)getMin(rect1.X, rect2.X);
-            int y = (int)getMin(rect1.Y, rect2.Y);
+            int x = getMin(rect1.X, rect2.X);
+            int y = getMin(rect1.Y, rect2.Y);
             //矩形的右上角坐标
-            int width = (int)getMax(rect1.X + rect1.Width, rect2.X + rect2.Width);
-            int height = (int)getMax(rect1.Y + rect1.Height, rect2.Y + rect2.Height);
+            int width = getMax(rect1.X + rect1.Width, rect2.X + rect2.Width);
+            int height = getMax(rect1.Y + rect1.Height, rect2.Y + rect2.Height);
             return new System.Drawing.Rectangle(x, y, width - x, height - y);
         }
 

@@ -155,7 +155,7 @@ namespace Rect
             for (int i = 0; i < rectList.Count; i++)
             {
                 Rectangle r = rectList[i];
-                if (RectDistance.isPointInRect(rect, new Point((int)r.X, (int)r.Y)))
+                if (RectDistance.isPointInRect(rect, new Point(r.X, r.Y)))
                 {
                     newRectList.Add(new Rectangle(r.X, r.Y, r.Width, r.Height));
                 }
