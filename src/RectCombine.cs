@@ -1071,6 +1071,8 @@ namespace Rect
                     for (int j = 0; j < getrectList.Count; j++)
                     {
                         Rectangle tmpRect = getrectList[j];
+                        if (!rectList.Contains(tmpRect))
+                            continue;
                         if (tmpRect == curArea)
                             continue;
                         if (RectDistance.isInOut(curArea, tmpRect))
@@ -1121,6 +1123,8 @@ namespace Rect
                     {
                         count++;
                         Rectangle tmpRect = getrectList[j];
+                        if (!rectList.Contains(tmpRect))
+                            continue;
 
                         if (tmpRect == curArea)
                             continue;

@@ -242,6 +242,10 @@ debug_backGroundFileName, filteredRectList2, "after", "00600_combineSplitChinese
                     {
                         j++;
                         Rectangle rectJ = neighbourList[k];
+                        if (!rectList.Contains(rectJ))
+                        {
+                            continue;
+                        }
                         if (rectI.Left == rectJ.Left && rectI.Height == rectJ.Height && rectI.Top == rectJ.Top && rectI.Width == rectJ.Width)
                         {
                             continue;
@@ -335,6 +339,10 @@ debug_backGroundFileName, filteredRectList2, "after", "00600_combineSplitChinese
                     {
                         
                         Rectangle rectJ = neighbourList[k];
+                        if (!rectList.Contains(rectJ))
+                        {
+                            continue;
+                        }
                         Rectangle rectTmp = RectCombineMix.combine(rectI, rectJ);
                         j++;
                         if (rectJ == rectI )
@@ -418,6 +426,10 @@ debug_backGroundFileName, filteredRectList2, "after", "00600_combineSplitChinese
                     for (int k = 0; k < neighbourList.Count; k++)
                     {
                         Rectangle rectJ = neighbourList[k];
+                        if (!rectList.Contains(rectJ))
+                        {
+                            continue;
+                        }
                         if (rectJ == rectI)
                         {
                             continue;
@@ -534,6 +546,10 @@ debug_backGroundFileName, filteredRectList2, "after", "00600_combineSplitChinese
                     for (int k = 0; k < neighourList.Count; k++)
                     {
                         Rectangle rectJ = neighourList[k];
+                        if (!rectList.Contains(rectJ))
+                        {
+                            continue;
+                        }
                         //防止 和自己内外组合
                         if (rectJ == rectI)
                         {
@@ -606,6 +622,10 @@ debug_backGroundFileName, filteredRectList2, "after", "00600_combineSplitChinese
                     {
                         t++;
                         Rectangle rectJ = neighbourList[k];
+                        if (!rectList.Contains(rectJ))
+                        {
+                            continue;
+                        }
                         //防止 和自己内外组合
                         if (rectJ == rectI)
                         {
@@ -692,6 +712,10 @@ debug_backGroundFileName, filteredRectList2, "after", "00600_combineSplitChinese
                     {
                         t++;
                         Rectangle rectJ = neighbourRectList[k];
+                        if (!rectList.Contains(rectJ))
+                        {
+                            continue;
+                        }
                         if (rectI == rectJ)
                         {
                             continue;
@@ -788,6 +812,10 @@ debug_backGroundFileName, filteredRectList2, "after", "00600_combineSplitChinese
                     {
                         t++;
                         Rectangle rectJ = neighbourRectList[k];
+                        if (!rectList.Contains(rectJ))
+                        {
+                            continue;
+                        }
                         //如果是同一个矩阵则不允许合并
                         if (rectI == rectJ)
                         {

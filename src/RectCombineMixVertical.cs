@@ -174,6 +174,9 @@ namespace Rect {
                     for (int j = 0; j < targetRectList.Count; j++) {
                         innerCount++;
                         Rectangle nextRect = targetRectList[j];
+                        if (!rectList.Contains(nextRect)) {
+                            continue;
+                        }
                         float nextWh = (float)nextRect.Height / (float)nextRect.Width;
                         if (nextWh > 0.3) {
                             continue;
@@ -243,6 +246,9 @@ namespace Rect {
                     for (int j = 0; j < targetRectList.Count; j++) {
                         innerCount++;
                         Rectangle nextRect = targetRectList[j];
+                        if (!rectList.Contains(nextRect)) {
+                            continue;
+                        }
                         if (rootRect.Left == nextRect.Left && rootRect.Height == nextRect.Height && rootRect.Top == nextRect.Top
                               && rootRect.Width == nextRect.Width) {
                             continue;
@@ -330,6 +336,9 @@ namespace Rect {
                     List<Rectangle> targetRectList = fastFilterRectByDistance.getNeighbourList(rootRect, 100, 100);
                     for (int j = 0; j < targetRectList.Count; j++) {
                         Rectangle nextRect = targetRectList[j];
+                        if (!rectList.Contains(nextRect)) {
+                            continue;
+                        }
                         if (nextRect == rootRect) {
                             continue;
                         }
@@ -374,6 +383,9 @@ namespace Rect {
                     for (int j = 0; j < targetRectList.Count; j++) {
                         innerCount++;
                         Rectangle nextRect = targetRectList[j];
+                        if (!rectList.Contains(nextRect)) {
+                            continue;
+                        }
                         if (nextRect == rootRect) {
                             continue;
                         }
@@ -420,6 +432,9 @@ namespace Rect {
                     for (int j = 0; j < targetRectList.Count; j++) {
                         innerCount++;
                         Rectangle nextRect = targetRectList[j];
+                        if (!rectList.Contains(nextRect)) {
+                            continue;
+                        }
                         if (rootRect == nextRect) {
                             continue;
                         }
@@ -466,6 +481,9 @@ namespace Rect {
                     for (int j = 0; j < targetRectList.Count; j++) {
                         innerCount++;
                         Rectangle nextRect = targetRectList[j];
+                        if (!rectList.Contains(nextRect)) {
+                            continue;
+                        }
                         if (rootRect == nextRect) {
                             continue;
                         }

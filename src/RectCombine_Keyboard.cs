@@ -37,7 +37,7 @@ namespace Rect{
                         Rectangle rect1 = rectList[i];
                         Rectangle rect2 = rectList[k];
                         double len = RectDistance.calDistance(rect1, rect2);
-                        if (len <= 1) {
+                        if (len <= combinValue) {
                             i++; k++;
                             helpcnt++;
 

@@ -52,7 +52,7 @@ namespace Rect
                     Rectangle combineTestRect = RectCombine.combine(rect, needRect);
                     float rateWT = combineTestRect.Width / charSize;
                     float rateHT = combineTestRect.Height / charSize;
-                    float rateTest = combineTestRect.Width / (combineTestRect.Width + 0.0001f);
+                    float rateTest = combineTestRect.Width / (combineTestRect.Height + 0.0001f);
 
                     if (rateWT >= 0.8 && rateWT <= 1.15 &&
                         rateHT >= 0.85 && rateHT <= 1.15)
@@ -137,7 +137,7 @@ namespace Rect
                     Rectangle combineTestRect = RectCombine.combine(rect, needRect);
                     float rateWT = combineTestRect.Width / charSize;
                     float rateHT = combineTestRect.Height / charSize;
-                    float rateTest = combineTestRect.Width / (combineTestRect.Width + 0.0001f);
+                    float rateTest = combineTestRect.Width / (combineTestRect.Height + 0.0001f);
 
                     if (rateWT >= 0.8 && rateWT <= 1.15 &&
                         rateHT >= 0.85 && rateHT <= 1.15)

@@ -48,8 +48,8 @@ namespace Rect
         }
         private static List<Rectangle> splitRect(Rectangle rect, int widthCount, int heightCount)
         {
-            int width = (int)(rect.Width / widthCount + 0.5);
-            int height = (int)(rect.Height / heightCount + 0.5);
+            int width = (int)((float)rect.Width / widthCount + 0.5);
+            int height = (int)((float)rect.Height / heightCount + 0.5);
             List<Rectangle> rectList = new List<Rectangle>();
             for (int i = 0; i < widthCount; i++)
             {
@@ -69,7 +69,7 @@ namespace Rect
             int widthCount = getChineseCount(rect);
             if (rect.Width > rect.Height)
             {
-                int width = (int)(rect.Width / widthCount + 0.5);
+                int width = (int)((float)rect.Width / widthCount + 0.5);
                                         //文字基本是按照正方形写出来的，例如宽度为20，那么高度也基本是20个象素
                 List<Rectangle> rectList = new List<Rectangle>();
                 for (int i = 0; i < widthCount; i++)
@@ -86,7 +86,7 @@ namespace Rect
             }
             else
             {
-                int height = (int)(rect.Height / widthCount + 0.5);
+                int height = (int)((float)rect.Height / widthCount + 0.5);
                 List<Rectangle> rectList = new List<Rectangle>();
                 for (int i = 0; i < widthCount; i++)
                 {
@@ -217,6 +217,7 @@ namespace Rect
                 {
                     count += 1;
                 }
+                tmpImage.Dispose();
             }
             return rectList;
         }

@@ -40,8 +40,8 @@ namespace Rect
         }
         private static List<Rectangle> splitRect(Rectangle rect, int widthCount, int heightCount)
         {
-            int width = (int)(rect.Width / widthCount + 0.5);
-            int height = (int)(rect.Height / heightCount + 0.5);
+            int width = (int)((float)rect.Width / widthCount + 0.5);
+            int height = (int)((float)rect.Height / heightCount + 0.5);
             List<Rectangle> rectList = new List<Rectangle>();
             for (int i = 0; i < widthCount; i++)
             {
@@ -61,7 +61,7 @@ namespace Rect
             int widthCount = getChineseCount(rect);
             if (rect.Width > rect.Height)
             {
-                int width = (int)(rect.Width / widthCount + 0.5);
+                int width = (int)((float)rect.Width / widthCount + 0.5);
                 //文字基本是按照正方形写出来的，例如宽度为20，那么高度也基本是20个象素
                 List<Rectangle> rectList = new List<Rectangle>();
                 for (int i = 0; i < widthCount; i++)
@@ -78,7 +78,7 @@ namespace Rect
             }
             else
             {
-                int height = (int)(rect.Height / widthCount + 0.5);
+                int height = (int)((float)rect.Height / widthCount + 0.5);
                 List<Rectangle> rectList = new List<Rectangle>();
                 for (int i = 0; i < widthCount; i++)
                 {

@@ -66,7 +66,7 @@ namespace Rect.Tests
             {
                 using (Bitmap cannyImage = new Bitmap(200, 100))
                 {
-                    Assert.Equal(new List<Rectangle> { new Rectangle(10, 0, 32, 40), new Rectangle(42, 0, 32, 40), new Rectangle(74, 0, 32, 40), new Rectangle(106, 0, 32, 40) },
+                    Assert.Equal(new List<Rectangle> { new Rectangle(10, 0, 33, 40), new Rectangle(43, 0, 33, 40), new Rectangle(76, 0, 33, 40), new Rectangle(109, 0, 33, 40) },
                         RectSplitChineseByConnnectivity.splitChinese(new List<Rectangle> { run }, out allSplittedRectList, 40, 40, TestPage.draw(200, 100, new List<Rectangle> { run }), cannyImage));
                 }
             }
