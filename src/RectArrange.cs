@@ -393,6 +393,8 @@ namespace Rect
                 Graphics g = Graphics.FromImage(picBox.Image);
                 g.DrawRectangle(p, rect);
                 picBox.Refresh();
+                g.Dispose();
+                p.Dispose();
             }
         }
         private static void  drawRect(Rectangle rect,Rectangle neighbour, List<Rectangle> neighbourList, List<Rectangle> rectList)

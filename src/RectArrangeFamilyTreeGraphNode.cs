@@ -40,7 +40,7 @@ namespace Rect
                   Rectangle rect1 =list1[j];
                   aveY = aveY + rect1.Y + rect1.Height;
               }
-              float fAveY = aveY / list1.Count;
+              float fAveY = (float)aveY / list1.Count;
               result.Add(fAveY);
           }
           return result;
@@ -237,6 +237,8 @@ namespace Rect
                 Graphics g = Graphics.FromImage(picBox.Image);
                 g.DrawRectangle(p, rect);
                 picBox.Refresh();
+                g.Dispose();
+                p.Dispose();
             }
         }
         private List<Rectangle> getRow(ref List<Rectangle> rectList)

@@ -85,7 +85,7 @@ namespace Rect {
                                 List<Rectangle> col2=RectAssembly.addRange(col, col1);
                                 colList.Remove(col);
                                 colList.Remove(col1);
-                                colList.Add(col2);
+                                colList.Insert(i, col2);
                                 combine_next = true;
                                 merged = true;
                                 break;
@@ -276,6 +276,8 @@ namespace Rect {
                 Graphics fromImage = Graphics.FromImage(picBox.Image);
                 fromImage.DrawRectangle(p, rect);
                 picBox.Refresh();
+                fromImage.Dispose();
+                p.Dispose();
             }
         }
 

@@ -275,6 +275,8 @@ namespace Rect {
                 Graphics fromImage = Graphics.FromImage(picBox.Image);
                 fromImage.DrawRectangle(p, rect);
                 picBox.Refresh();
+                fromImage.Dispose();
+                p.Dispose();
             }
         }
 

@@ -345,6 +345,8 @@ namespace Rect
                 Graphics g = Graphics.FromImage(picBox.Image);
                 g.DrawRectangle(greenPen, rect);
                 picBox.Refresh();
+                g.Dispose();
+                greenPen.Dispose();
             }
         }
 

@@ -119,7 +119,7 @@ namespace Rect.Tests
             {
                 new List<Rectangle> { a }, new List<Rectangle> { b }, new List<Rectangle> { touching }
             };
-            Assert.Equal(new List<List<Rectangle>> { new List<Rectangle> { b }, new List<Rectangle> { a, touching } }, arrange.combinCol(colList));
+            Assert.Equal(new List<List<Rectangle>> { new List<Rectangle> { a, touching }, new List<Rectangle> { b } }, arrange.combinCol(colList));
         }
 
         [Fact]
