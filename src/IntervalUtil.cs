@@ -54,7 +54,7 @@ namespace Rect{
             if (helpTime == 0) {
                 helpTime = 1;
             }
-            return (sum / helpTime);
+            return ((float)sum / helpTime);
         }
 
         //获得所有的边
@@ -67,6 +67,9 @@ namespace Rect{
         private static List<int> getEdgePointList(int[] axis,int valve) {
             List<int> edgeList = new List<int>();
             bool isLastPointBlack = isBlack(axis[0],valve);
+            if (isLastPointBlack) {
+                edgeList.Add(0);
+            }
             for (int i = 1; i < axis.Length;i++ ) {
                 bool isNowPointBlack = isBlack(axis[i],valve);
                 if (isLastPointBlack != isNowPointBlack) {

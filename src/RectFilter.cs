@@ -868,7 +868,7 @@ namespace Rect
             {
                 Rectangle rect = rectList[i];
                 if (rect.Width == 0) { rect.Width = 1; }
-                float rate1 = rect.Height / (rect.Width);
+                float rate1 = (float)rect.Height / (rect.Width);
                 float distance = getNearestHorizonDistance(verticalRectList, rect);
                 if (distance < 3 && (rate1 > 2 || rect.Width < 10))
                 {

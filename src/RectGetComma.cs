@@ -126,7 +126,7 @@ namespace Rect {
             List<Rectangle> retList = new List<Rectangle>();
             for (int i = 0; i < rectList.Count; i++) {                
                 Rectangle rect = rectList[i];
-                if (rect.Width < averageWidth * 1 / 4 && rect.Height > averageWidth * 2 / 4 && rect.Height < averageWidth * 5 / 3) {
+                if (rect.Width < averageWidth * 1 / 4 && rect.Height > averageHeight * 2 / 4 && rect.Height < averageHeight * 5 / 3) {
                     retList.Add(rect);
                 }
             }

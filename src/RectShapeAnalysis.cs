@@ -22,8 +22,8 @@ namespace Rect
             POS westPos = new POS(rect.X + rect.Width, rect.Y+rect.Height);
             double e1 = DllDetailRect.DetailRectUtil.getDistance(dr, northPos);
             double e2 = DllDetailRect.DetailRectUtil.getDistance(dr, eastPos);
-            double e3 = DllDetailRect.DetailRectUtil.getDistance(dr, eastPos);
-            double e4 = DllDetailRect.DetailRectUtil.getDistance(dr, eastPos);
+            double e3 = DllDetailRect.DetailRectUtil.getDistance(dr, southPos);
+            double e4 = DllDetailRect.DetailRectUtil.getDistance(dr, westPos);
 
             return false;
         }

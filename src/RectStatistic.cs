@@ -175,7 +175,7 @@ namespace Rect
             list = RectFilter.getAllChineseRectList(list, originList);
             int forCalAvarListCount = list.Count;
             if (forCalAvarListCount == 0) forCalAvarListCount = 1;
-            float rateForCalAvarList = originalList.Count / forCalAvarListCount;
+            float rateForCalAvarList = (float)originalList.Count / forCalAvarListCount;
             if (list.Count == 0 || rateForCalAvarList > 10)
             {
                 list = originalList;
