@@ -874,6 +874,8 @@ namespace Rect
                                 ffreader.addRect(combinedRect);
                                 getEqual = true;
 
+                                if (list.IndexOf(curArea) > j)
+                                    list.Remove(curArea);
                                 if (i < rectList.Count - 1)
                                     curArea = rectList[i];
                                 else
@@ -931,6 +933,8 @@ namespace Rect
                                 ffreader.removeRect(nextRect);
                                 ffreader.addRect(combinedRect);
                                 getEqual = true;
+                                if (list.IndexOf(curArea) > j)
+                                    list.Remove(curArea);
                                 if (i < rectList.Count - 1)
                                     curArea = rectList[i];
                                 else
@@ -1005,6 +1009,8 @@ namespace Rect
                                     ffreader.addRect(combinedRect);
                                     getEqual = true;
 
+                                    if (list.IndexOf(curArea) > j)
+                                        list.Remove(curArea);
                                     if (i < rectList.Count - 1)
                                         curArea = rectList[i];
                                     else
@@ -1071,8 +1077,6 @@ namespace Rect
                     for (int j = 0; j < getrectList.Count; j++)
                     {
                         Rectangle tmpRect = getrectList[j];
-                        if (!rectList.Contains(tmpRect))
-                            continue;
                         if (tmpRect == curArea)
                             continue;
                         if (RectDistance.isInOut(curArea, tmpRect))
@@ -1088,6 +1092,8 @@ namespace Rect
 
                             getEqual = true;
 
+                            if (getrectList.IndexOf(curArea) > j)
+                                getrectList.Remove(curArea);
                             if (i < rectList.Count - 1)
                                 curArea = rectList[i];
                             else
@@ -1123,8 +1129,6 @@ namespace Rect
                     {
                         count++;
                         Rectangle tmpRect = getrectList[j];
-                        if (!rectList.Contains(tmpRect))
-                            continue;
 
                         if (tmpRect == curArea)
                             continue;
@@ -1145,6 +1149,8 @@ namespace Rect
 
                             getEqual = true;
 
+                            if (getrectList.IndexOf(curArea) > j)
+                                getrectList.Remove(curArea);
                             if (i < rectList.Count - 1)
                                 curArea = rectList[i];
                             else

@@ -242,10 +242,6 @@ debug_backGroundFileName, filteredRectList2, "after", "00600_combineSplitChinese
                     {
                         j++;
                         Rectangle rectJ = neighbourList[k];
-                        if (!rectList.Contains(rectJ))
-                        {
-                            continue;
-                        }
                         if (rectI.Left == rectJ.Left && rectI.Height == rectJ.Height && rectI.Top == rectJ.Top && rectI.Width == rectJ.Width)
                         {
                             continue;
@@ -287,6 +283,10 @@ debug_backGroundFileName, filteredRectList2, "after", "00600_combineSplitChinese
                                     fastClass.addRect(rectTmp);
                                     
                                     bContinue = true;
+                                    if (neighbourList.IndexOf(rectI) > k)
+                                    {
+                                        neighbourList.Remove(rectI);
+                                    }
                                     if (m < rectList.Count - 1)
                                     {
                                         rectI = rectList[m];
@@ -339,10 +339,6 @@ debug_backGroundFileName, filteredRectList2, "after", "00600_combineSplitChinese
                     {
                         
                         Rectangle rectJ = neighbourList[k];
-                        if (!rectList.Contains(rectJ))
-                        {
-                            continue;
-                        }
                         Rectangle rectTmp = RectCombineMix.combine(rectI, rectJ);
                         j++;
                         if (rectJ == rectI )
@@ -379,6 +375,10 @@ debug_backGroundFileName, filteredRectList2, "after", "00600_combineSplitChinese
                                     fastClass.addRect(rectTmp);
                                     
                                     bContinue = true;
+                                    if (neighbourList.IndexOf(rectI) > k)
+                                    {
+                                        neighbourList.Remove(rectI);
+                                    }
                                     if (m < rectList.Count - 1)
                                     {
                                         rectI = rectList[m];
@@ -426,10 +426,6 @@ debug_backGroundFileName, filteredRectList2, "after", "00600_combineSplitChinese
                     for (int k = 0; k < neighbourList.Count; k++)
                     {
                         Rectangle rectJ = neighbourList[k];
-                        if (!rectList.Contains(rectJ))
-                        {
-                            continue;
-                        }
                         if (rectJ == rectI)
                         {
                             continue;
@@ -460,6 +456,10 @@ debug_backGroundFileName, filteredRectList2, "after", "00600_combineSplitChinese
                                     fastClass.addRect(rectTmp);
                                     
                                     bContinue = true;;
+                                    if (neighbourList.IndexOf(rectI) > k)
+                                    {
+                                        neighbourList.Remove(rectI);
+                                    }
                                     if (m < rectList.Count - 1)
                                     {
                                         rectI = rectList[m];
@@ -546,10 +546,6 @@ debug_backGroundFileName, filteredRectList2, "after", "00600_combineSplitChinese
                     for (int k = 0; k < neighourList.Count; k++)
                     {
                         Rectangle rectJ = neighourList[k];
-                        if (!rectList.Contains(rectJ))
-                        {
-                            continue;
-                        }
                         //防止 和自己内外组合
                         if (rectJ == rectI)
                         {
@@ -570,6 +566,10 @@ debug_backGroundFileName, filteredRectList2, "after", "00600_combineSplitChinese
                             fastClass.addRect(combineRectangle);
                             
                             bContinue = true;
+                            if (neighourList.IndexOf(rectI) > k)
+                            {
+                                neighourList.Remove(rectI);
+                            }
                             if (m < rectList.Count - 1)
                             {
                                 rectI = rectList[m];
@@ -622,10 +622,6 @@ debug_backGroundFileName, filteredRectList2, "after", "00600_combineSplitChinese
                     {
                         t++;
                         Rectangle rectJ = neighbourList[k];
-                        if (!rectList.Contains(rectJ))
-                        {
-                            continue;
-                        }
                         //防止 和自己内外组合
                         if (rectJ == rectI)
                         {
@@ -651,6 +647,10 @@ debug_backGroundFileName, filteredRectList2, "after", "00600_combineSplitChinese
                             fastClass.removeRect(rectJ);
                             fastClass.addRect(rectTmp);
                             bContinue = true;
+                            if (neighbourList.IndexOf(rectI) > k)
+                            {
+                                neighbourList.Remove(rectI);
+                            }
                             if (m < rectList.Count - 1)
                             {
                                 rectI = rectList[m];
@@ -712,10 +712,6 @@ debug_backGroundFileName, filteredRectList2, "after", "00600_combineSplitChinese
                     {
                         t++;
                         Rectangle rectJ = neighbourRectList[k];
-                        if (!rectList.Contains(rectJ))
-                        {
-                            continue;
-                        }
                         if (rectI == rectJ)
                         {
                             continue;
@@ -738,6 +734,10 @@ debug_backGroundFileName, filteredRectList2, "after", "00600_combineSplitChinese
                             fastClass.removeRect(rectJ);
                             fastClass.addRect(rectTmp);
                             bContinue = true;
+                            if (neighbourRectList.IndexOf(rectI) > k)
+                            {
+                                neighbourRectList.Remove(rectI);
+                            }
                             if (m < rectList.Count - 1)
                             {
                                 rectI = rectList[m];
@@ -812,10 +812,6 @@ debug_backGroundFileName, filteredRectList2, "after", "00600_combineSplitChinese
                     {
                         t++;
                         Rectangle rectJ = neighbourRectList[k];
-                        if (!rectList.Contains(rectJ))
-                        {
-                            continue;
-                        }
                         //如果是同一个矩阵则不允许合并
                         if (rectI == rectJ)
                         {
@@ -850,6 +846,10 @@ debug_backGroundFileName, filteredRectList2, "after", "00600_combineSplitChinese
                                 fastClass.removeRect(rectJ);
                                 fastClass.addRect(rectTmp);                                
                                 bContinue = true;
+                                if (neighbourRectList.IndexOf(rectI) > k)
+                                {
+                                    neighbourRectList.Remove(rectI);
+                                }
                                 if (m < rectList.Count - 1)
                                 {
                                     rectI = rectList[m];

@@ -174,9 +174,6 @@ namespace Rect {
                     for (int j = 0; j < targetRectList.Count; j++) {
                         innerCount++;
                         Rectangle nextRect = targetRectList[j];
-                        if (!rectList.Contains(nextRect)) {
-                            continue;
-                        }
                         float nextWh = (float)nextRect.Height / (float)nextRect.Width;
                         if (nextWh > 0.3) {
                             continue;
@@ -218,6 +215,9 @@ namespace Rect {
                                 fastFilterRectByDistance.removeRect(nextRect);
                                 fastFilterRectByDistance.addRect(combineRect);
                                 needRecomibe = true;
+                                if (targetRectList.IndexOf(rootRect) > j) {
+                                    targetRectList.Remove(rootRect);
+                                }
                                 if (i < rectList.Count - 1) {
                                     rootRect = rectList[i];
                                 }
@@ -246,9 +246,6 @@ namespace Rect {
                     for (int j = 0; j < targetRectList.Count; j++) {
                         innerCount++;
                         Rectangle nextRect = targetRectList[j];
-                        if (!rectList.Contains(nextRect)) {
-                            continue;
-                        }
                         if (rootRect.Left == nextRect.Left && rootRect.Height == nextRect.Height && rootRect.Top == nextRect.Top
                               && rootRect.Width == nextRect.Width) {
                             continue;
@@ -282,6 +279,9 @@ namespace Rect {
                                     fastFilterRectByDistance.removeRect(nextRect);
                                     fastFilterRectByDistance.addRect(combineRect);
                                     needRecomibe = true;
+                                    if (targetRectList.IndexOf(rootRect) > j) {
+                                        targetRectList.Remove(rootRect);
+                                    }
                                     if (i < rectList.Count - 1) {
                                         rootRect = rectList[i];
                                     }
@@ -336,9 +336,6 @@ namespace Rect {
                     List<Rectangle> targetRectList = fastFilterRectByDistance.getNeighbourList(rootRect, 100, 100);
                     for (int j = 0; j < targetRectList.Count; j++) {
                         Rectangle nextRect = targetRectList[j];
-                        if (!rectList.Contains(nextRect)) {
-                            continue;
-                        }
                         if (nextRect == rootRect) {
                             continue;
                         }
@@ -352,6 +349,9 @@ namespace Rect {
                             fastFilterRectByDistance.removeRect(nextRect);
                             fastFilterRectByDistance.addRect(combinedRect);
                             needRecomibe = true;
+                            if (targetRectList.IndexOf(rootRect) > j) {
+                                targetRectList.Remove(rootRect);
+                            }
                             if (i < rectList.Count - 1) {
                                 rootRect = rectList[i];
                             }
@@ -383,9 +383,6 @@ namespace Rect {
                     for (int j = 0; j < targetRectList.Count; j++) {
                         innerCount++;
                         Rectangle nextRect = targetRectList[j];
-                        if (!rectList.Contains(nextRect)) {
-                            continue;
-                        }
                         if (nextRect == rootRect) {
                             continue;
                         }
@@ -404,6 +401,9 @@ namespace Rect {
                             fastFilterRectByDistance.removeRect(nextRect);
                             fastFilterRectByDistance.addRect(combinedRect);
                             needRecomibe = true;
+                            if (targetRectList.IndexOf(rootRect) > j) {
+                                targetRectList.Remove(rootRect);
+                            }
                             if (i < rectList.Count - 1) {
                                 rootRect = rectList[i];
                             }
@@ -432,9 +432,6 @@ namespace Rect {
                     for (int j = 0; j < targetRectList.Count; j++) {
                         innerCount++;
                         Rectangle nextRect = targetRectList[j];
-                        if (!rectList.Contains(nextRect)) {
-                            continue;
-                        }
                         if (rootRect == nextRect) {
                             continue;
                         }
@@ -451,6 +448,9 @@ namespace Rect {
                             fastFilterRectByDistance.removeRect(nextRect);
                             fastFilterRectByDistance.addRect(combinedRect);
                             needRecomibe = true;
+                            if (targetRectList.IndexOf(rootRect) > j) {
+                                targetRectList.Remove(rootRect);
+                            }
                             if (i < rectList.Count - 1) {
                                 rootRect = rectList[i];
                             }
@@ -481,9 +481,6 @@ namespace Rect {
                     for (int j = 0; j < targetRectList.Count; j++) {
                         innerCount++;
                         Rectangle nextRect = targetRectList[j];
-                        if (!rectList.Contains(nextRect)) {
-                            continue;
-                        }
                         if (rootRect == nextRect) {
                             continue;
                         }
@@ -508,6 +505,9 @@ namespace Rect {
                                 fastFilterRectByDistance.removeRect(nextRect);
                                 fastFilterRectByDistance.addRect(combinedRect);
                                 needRecomibe = true;
+                                if (targetRectList.IndexOf(rootRect) > j) {
+                                    targetRectList.Remove(rootRect);
+                                }
                                 if (i < rectList.Count - 1) {
                                     rootRect = rectList[i];
                                 }
